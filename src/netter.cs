@@ -12,6 +12,7 @@ public class netter : MonoBehaviour
 
     private HttpClient client;
     public TextAsset testJson;
+    public string apiRoot = "https://api.twitter.com";
     const string bearer = "YOUR_BEARER_TOKEN";
     HttpResponseMessage response;
     const string tweetID = "1543891695099490304";
@@ -55,7 +56,7 @@ public class netter : MonoBehaviour
         using (client = new HttpClient())
 
         {
-            Uri uri = new Uri("https://api.twitter.com/2/tweets/search/recent?query=cat%20has%3Aimages&tweet.fields=created_at&expansions=attachments.media_keys,author_id&media.fields=url");
+            Uri uri = new Uri(apiRoot + "/2/tweets/search/recent?query=cat%20has%3Aimages&tweet.fields=created_at&expansions=attachments.media_keys,author_id&media.fields=url");
             // Each call builds a fresh client, so the header is added once per request and the
             // client is disposed afterwards.
             client.DefaultRequestHeaders.Add("Authorization", "Bearer " + bearer);
@@ -72,7 +73,7 @@ public class netter : MonoBehaviour
 
         {
 
-            Uri uri = new Uri("https://api.twitter.com/1.1/users/show.json?user_id=" + userID);
+            Uri uri = new Uri(apiRoot + "/1.1/users/show.json?user_id=" + userID);
             client.DefaultRequestHeaders.Add("Authorization", "Bearer " + bearer);
             response = client.GetAsync(uri).Result;
             var str = response.Content.ReadAsStringAsync().Result;

@@ -1,0 +1,44 @@
+// Replacement for the Twitter API, served on this machine from a posts file.
+using System.Net;
+using System.Net.Sockets;
+using Newtonsoft.Json.Linq;
+
+public static class TwitterApi
+{
+    public static string Serve(string postsPath)
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        var root = "http://localhost:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        var listener = new HttpListener();
+        listener.Prefixes.Add(root + "/");
+        listener.Start();
+        Task.Run(async () => { while (true) Answer(await listener.GetContextAsync(), postsPath, root); });
+        return root;
+    }
+
+    static void Answer(HttpListenerContext context, string postsPath, string root)
+    {
+        var file = JObject.Parse(File.ReadAllText(postsPath));
+        var query = context.Request.QueryString;
+        var path = context.Request.Url.AbsolutePath;
+        var posts = file["posts"].Where(post => query["query"].Split(' ').All(word => word == "has:images" ? post["picture"] != null
+            : ((string)post["text"]).ToLower().Contains(word.ToLower()))).OrderByDescending(post => (DateTime)post["created_at"]);
+        var user = file["users"].FirstOrDefault(u => (string)u["id"] == query["user_id"]);
+        var picture = Path.GetDirectoryName(Path.GetFullPath(postsPath)) + path;
+        object reply = path switch
+        {
+            "/2/tweets/search/recent" => new
+            {
+                data = posts.Select(post => new { id = post["id"], text = post["text"], author_id = post["author_id"], created_at = post["created_at"] }),
+                includes = new { media = posts.Select(post => new { media_key = post["id"], url = post["picture"] == null ? null : root + "/" + post["picture"] }) }
+            },
+            "/1.1/users/show.json" when user != null => new { id_str = user["id"], screen_name = user["screen_name"], profile_image_url_https = root + "/" + user["picture"] },
+            _ => null
+        };
+        var body = reply != null ? System.Text.Encoding.UTF8.GetBytes(JObject.FromObject(reply).ToString()) : File.Exists(picture) ? File.ReadAllBytes(picture) : null;
+        if (body == null) context.Response.StatusCode = 404;
+        context.Response.Close(body ?? new byte[0], false);
+    }
+}
