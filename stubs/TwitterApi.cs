@@ -23,7 +23,8 @@ public static class TwitterApi
         var file = JObject.Parse(File.ReadAllText(postsPath));
         var query = context.Request.QueryString;
         var path = context.Request.Url.AbsolutePath;
-        var posts = file["posts"].Where(post => query["query"].Split(' ').All(word => word == "has:images" ? post["picture"] != null
+        var words = query["query"]?.Split(' ');
+        var posts = file["posts"].Where(post => words.All(word => word == "has:images" ? post["picture"] != null
             : ((string)post["text"]).ToLower().Contains(word.ToLower()))).OrderByDescending(post => (DateTime)post["created_at"]);
         var user = file["users"].FirstOrDefault(u => (string)u["id"] == query["user_id"]);
         var picture = Path.GetDirectoryName(Path.GetFullPath(postsPath)) + path;
