@@ -15,12 +15,10 @@ Add("ProfilePic", tweet).AddComponent<Image>();
 var writer = canvas.AddComponent<Writer>();
 writer.tweetUI = tweet;
 writer.button = Add("Button", canvas).AddComponent<Button>();
-writer.txtInput = Add("InputField", canvas).AddComponent<TMP_InputField>();
 var net = canvas.AddComponent<netter>();
 net.writer = writer;
 net.apiRoot = TwitterApi.Serve(args.FirstOrDefault() ?? "stubs/posts.json");
-foreach (var script in new MonoBehaviour[] { writer, net })
-    script.GetType().GetMethod("Start", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(script, null);
+typeof(Writer).GetMethod("Start", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(writer, null);
 writer.button.onClick.Invoke();
 
 var card = GameObject.Find("Canvas/Tweet(Clone)").transform;

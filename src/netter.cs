@@ -43,11 +43,12 @@ public class netter : MonoBehaviour
     {
         // The profile picture is shown at 100 and the post picture at 400.
         StartCoroutine(getPic(user.profile_image_url_https, userPic, 100f));
-        // Only the first media entry is used; its url is filled because the query asks for
+        // The post's media key picks its entry; its url is filled because the query asks for
         // media.fields=url.
-        if (tweetList.includes.media[0].url != null)
+        var media = Array.Find(tweetList.includes.media, m => m.media_key == tweetList.data[0].attachments.media_keys[0]);
+        if (media.url != null)
         {
-            StartCoroutine(getPic(tweetList.includes.media[0].url, tweetPic, 400));
+            StartCoroutine(getPic(media.url, tweetPic, 400));
         }
     }
 
@@ -115,6 +116,12 @@ public class netter : MonoBehaviour
         public string id;
         public string text;
         public string author_id;
+        public Attachments attachments;
+    }
+    [Serializable]
+    public class Attachments
+    {
+        public string[] media_keys;
     }
     [Serializable]
 
@@ -132,6 +139,7 @@ public class netter : MonoBehaviour
 
     public class Media
     {
+        public string media_key;
         public string url;
     }
 }

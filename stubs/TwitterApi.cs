@@ -25,21 +25,21 @@ public static class TwitterApi
         var path = context.Request.Url.AbsolutePath;
         var words = query["query"]?.Split(' ');
         var posts = file["posts"].Where(post => words.All(word => word == "has:images" ? post["picture"] != null
-            : ((string)post["text"]).ToLower().Contains(word.ToLower()))).OrderByDescending(post => (DateTime)post["created_at"]);
+            : ((string)post["text"]).ToLower().Contains(word.ToLower())));
         var user = file["users"].FirstOrDefault(u => (string)u["id"] == query["user_id"]);
         var picture = Path.GetDirectoryName(Path.GetFullPath(postsPath)) + path;
         object reply = path switch
         {
             "/2/tweets/search/recent" => new
             {
-                data = posts.Select(post => new { id = post["id"], text = post["text"], author_id = post["author_id"], created_at = post["created_at"] }),
-                includes = new { media = posts.Select(post => new { media_key = post["id"], url = post["picture"] == null ? null : root + "/" + post["picture"] }) }
+                data = posts.OrderByDescending(post => (DateTime)post["created_at"]).Select(post => new { text = post["text"], author_id = post["author_id"], attachments = new { media_keys = new[] { post["id"] } } }),
+                includes = new { media = posts.Select(post => new { media_key = post["id"], url = root + "/" + post["picture"] }) }
             },
-            "/1.1/users/show.json" when user != null => new { id_str = user["id"], screen_name = user["screen_name"], profile_image_url_https = root + "/" + user["picture"] },
+            "/1.1/users/show.json" when user != null => new { screen_name = user["screen_name"], profile_image_url_https = root + "/" + user["picture"] },
             _ => null
         };
         var body = reply != null ? System.Text.Encoding.UTF8.GetBytes(JObject.FromObject(reply).ToString()) : File.Exists(picture) ? File.ReadAllBytes(picture) : null;
         if (body == null) context.Response.StatusCode = 404;
-        context.Response.Close(body ?? new byte[0], false);
+        context.Response.Close(body ?? [], false);
     }
 }

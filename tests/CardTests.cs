@@ -14,7 +14,7 @@ public class CardTests
         File.Delete(folder + "/" + missingPicture);
         var output = new StringWriter();
         Console.SetOut(output);
-        Assembly.Load("Example").EntryPoint.Invoke(null, new object[] { new[] { folder + "/posts.json" } });
+        Assembly.Load("Example").EntryPoint.Invoke(null, [new[] { folder + "/posts.json" }]);
         return output.ToString();
     }
 
