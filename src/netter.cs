@@ -62,7 +62,6 @@ public class netter : MonoBehaviour
             // client is disposed afterwards.
             client.DefaultRequestHeaders.Add("Authorization", "Bearer " + bearer);
             response = client.GetAsync(uri).Result;
-            var str = response.Content.ReadAsStringAsync().Result;
 
         }
 
@@ -77,7 +76,6 @@ public class netter : MonoBehaviour
             Uri uri = new Uri(apiRoot + "/1.1/users/show.json?user_id=" + userID);
             client.DefaultRequestHeaders.Add("Authorization", "Bearer " + bearer);
             response = client.GetAsync(uri).Result;
-            var str = response.Content.ReadAsStringAsync().Result;
 
         }
 
