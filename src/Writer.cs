@@ -9,7 +9,7 @@ public class Writer : MonoBehaviour
 {
     public GameObject tweetUI;
     public TMP_InputField txtInput;
-    public UnityEngine.UI.Button button;
+    public Button button;
 
     void Start()
     {
@@ -39,7 +39,7 @@ public class Writer : MonoBehaviour
         FindObjectOfType<netter>().callPics(Message.transform.Find("Image").gameObject, Message.transform.Find("ProfilePic").gameObject);
     }
 
-    public void displayPic (Texture tex, UnityEngine.UI.Image img, float size)
+    public void displayPic (Texture tex, Image img, float size)
     {
         // The cast requires the downloaded texture to be a Texture2D.
         Sprite sprite = Sprite.Create((Texture2D)tex, new Rect(0, 0, tex.width, tex.height), Vector2.zero);

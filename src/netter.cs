@@ -31,11 +31,11 @@ public class netter : MonoBehaviour
         getInfo();
         // getInfo has no await inside, so its blocking Result calls finish before it returns and
         // response already holds the search reply here.
-        tweetList = UnityEngine.JsonUtility.FromJson<TweetList>(response.Content.ReadAsStringAsync().Result);
+        tweetList = JsonUtility.FromJson<TweetList>(response.Content.ReadAsStringAsync().Result);
         // getUser replaces the shared response field, so the search reply must be parsed before
         // this call and the user reply right after it.
         getUser(tweetList.data[0].author_id);
-        user = UnityEngine.JsonUtility.FromJson<User>(response.Content.ReadAsStringAsync().Result);
+        user = JsonUtility.FromJson<User>(response.Content.ReadAsStringAsync().Result);
         writer.createMessage(tweetList.data[0].text, user.screen_name);
     }
 
